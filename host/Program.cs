@@ -8,7 +8,8 @@ using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-new GameObject("playerGui").AddComponent<Canvas>().enabled = false;
+Canvas playerGui = new GameObject("playerGui").AddComponent<Canvas>();
+playerGui.enabled = false;
 testBtn_script troopButtons = new GameObject("menuButtons").AddComponent<testBtn_script>();
 GameObject game = new GameObject("game");
 game.AddComponent<initGame>();
@@ -46,7 +47,7 @@ while ((line = Console.ReadLine()) != null)
     else if (words.Length == 2 && words[0] == "button" && int.TryParse(words[1], out int grade) && grade >= 1 && grade <= 6)
     {
         // A hidden menu's buttons can't be clicked.
-        if (GameObject.Find("playerGui").GetComponent<Canvas>().enabled) troopButtons.selectTroop(grade);
+        if (playerGui.enabled) troopButtons.selectTroop(grade);
         else Console.WriteLine("the menu is closed");
         Frame();
     }
@@ -66,9 +67,11 @@ void Frame()
     foreach (GameObject g in live) g.SendMessage("Update");
 }
 
+// The tiles: the live objects with a collider.
+IEnumerable<GameObject> Tiles() => Object.FindObjectsOfType<Collider2D>().Select(c => c.gameObject);
+
 // The tile whose collider holds the world point, or null off the board.
-GameObject TileAt(Vector3 point) => Object.FindObjectsOfType<Collider2D>().Select(c => c.gameObject)
-    .FirstOrDefault(g => g.transform.position == new Vector3(Mathf.Round(point.x), Mathf.Round(point.y), 0));
+GameObject TileAt(Vector3 point) => Tiles().FirstOrDefault(g => g.transform.position == new Vector3(Mathf.Round(point.x), Mathf.Round(point.y), 0));
 
 // One line a row, top row first, each tile its mark and the grade of a troop standing on it.
 void Draw()
@@ -80,9 +83,8 @@ void Draw()
         GameObject troop = troops.LastOrDefault(t => t.transform.position == tile.transform.position);
         return mark + (troop == null ? " " : troop.name.Substring(5, 1));
     }
-    foreach (var row in Object.FindObjectsOfType<Collider2D>().Select(c => c.gameObject)
-        .GroupBy(g => g.transform.position.y).OrderByDescending(r => r.Key))
+    foreach (var row in Tiles().GroupBy(g => g.transform.position.y).OrderByDescending(r => r.Key))
         Console.WriteLine(string.Concat(row.OrderBy(g => g.transform.position.x).Select(Cell)));
-    string menu = GameObject.Find("playerGui").GetComponent<Canvas>().enabled ? "open" : "closed";
+    string menu = playerGui.enabled ? "open" : "closed";
     Console.WriteLine($"money {initGame.money[0]} income {initGame.income[0]} menu {menu} placing {(testBtn_script.placingMode ? testBtn_script.placingTroop : 0)}");
 }
