@@ -256,29 +256,29 @@ public class tileController : MonoBehaviour
 
     private void OnMouseEnter()
     {
-        // The preview shows only on tiles in the available list, and only for the grade that is
-        // selected. current holds it so that Update can remove it later.
-        if (aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 1)
+        // The preview shows only on empty tiles in the available list, and only for the grade that
+        // is selected. current holds it so that Update can remove it later.
+        if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 1)
         {
                 current = (GameObject)Instantiate(troop, this.gameObject.transform.position, Quaternion.identity);
         }
-        else if (aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 2)
+        else if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 2)
         {
                 current = (GameObject)Instantiate(troop2, this.gameObject.transform.position, Quaternion.identity);
         }
-        else if (aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 3)
+        else if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 3)
         {
                 current = (GameObject)Instantiate(troop3, this.gameObject.transform.position, Quaternion.identity);
         }
-        else if (aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 4)
+        else if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 4)
         {
                 current = (GameObject)Instantiate(troop4, this.gameObject.transform.position, Quaternion.identity);
         }
-        else if (aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 5)
+        else if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 5)
         {
                 current = (GameObject)Instantiate(troop5, this.gameObject.transform.position, Quaternion.identity);
         }
-        else if (aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 6)
+        else if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 6)
         {
                 current = (GameObject)Instantiate(troop6, this.gameObject.transform.position, Quaternion.identity);
         }
