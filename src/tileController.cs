@@ -260,27 +260,27 @@ public class tileController : MonoBehaviour
         // is selected. current holds it so that Update can remove it later.
         if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 1)
         {
-                current = (GameObject)Instantiate(troop, this.gameObject.transform.position, Quaternion.identity);
+                current = Instantiate(troop, this.gameObject.transform.position, Quaternion.identity);
         }
         else if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 2)
         {
-                current = (GameObject)Instantiate(troop2, this.gameObject.transform.position, Quaternion.identity);
+                current = Instantiate(troop2, this.gameObject.transform.position, Quaternion.identity);
         }
         else if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 3)
         {
-                current = (GameObject)Instantiate(troop3, this.gameObject.transform.position, Quaternion.identity);
+                current = Instantiate(troop3, this.gameObject.transform.position, Quaternion.identity);
         }
         else if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 4)
         {
-                current = (GameObject)Instantiate(troop4, this.gameObject.transform.position, Quaternion.identity);
+                current = Instantiate(troop4, this.gameObject.transform.position, Quaternion.identity);
         }
         else if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 5)
         {
-                current = (GameObject)Instantiate(troop5, this.gameObject.transform.position, Quaternion.identity);
+                current = Instantiate(troop5, this.gameObject.transform.position, Quaternion.identity);
         }
         else if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 6)
         {
-                current = (GameObject)Instantiate(troop6, this.gameObject.transform.position, Quaternion.identity);
+                current = Instantiate(troop6, this.gameObject.transform.position, Quaternion.identity);
         }
     }
 }
