@@ -91,12 +91,10 @@ public class tileController : MonoBehaviour
                     // and that call returns the colour as an HTML colour string.
                     initGame.colorAssign.Add(this.gameObject);
 
-                    string yes = initGame.assignProperPlayerColor();
-
                     Color myColor = new Color();
                     // If the string does not parse, myColor keeps its default value and the tile
                     // gets that colour.
-                    ColorUtility.TryParseHtmlString(yes, out myColor);
+                    ColorUtility.TryParseHtmlString(initGame.assignProperPlayerColor(), out myColor);
                     this.gameObject.GetComponent<SpriteRenderer>().color = myColor;
 
                     // Grade 1 costs 10 money and 1 income. The higher grades cost 15/2, 25/4,
@@ -120,10 +118,8 @@ public class tileController : MonoBehaviour
 
                     initGame.colorAssign.Add(this.gameObject);
 
-                    string yes = initGame.assignProperPlayerColor();
-
                     Color myColor = new Color();
-                    ColorUtility.TryParseHtmlString(yes, out myColor);
+                    ColorUtility.TryParseHtmlString(initGame.assignProperPlayerColor(), out myColor);
                     this.gameObject.GetComponent<SpriteRenderer>().color = myColor;
 
                     initGame.money[0] = initGame.money[0] - 15;
@@ -143,10 +139,8 @@ public class tileController : MonoBehaviour
 
                     initGame.colorAssign.Add(this.gameObject);
 
-                    string yes = initGame.assignProperPlayerColor();
-
                     Color myColor = new Color();
-                    ColorUtility.TryParseHtmlString(yes, out myColor);
+                    ColorUtility.TryParseHtmlString(initGame.assignProperPlayerColor(), out myColor);
                     this.gameObject.GetComponent<SpriteRenderer>().color = myColor;
 
                     initGame.money[0] = initGame.money[0] - 25;
@@ -167,10 +161,8 @@ public class tileController : MonoBehaviour
 
                     initGame.colorAssign.Add(this.gameObject);
 
-                    string yes = initGame.assignProperPlayerColor();
-
                     Color myColor = new Color();
-                    ColorUtility.TryParseHtmlString(yes, out myColor);
+                    ColorUtility.TryParseHtmlString(initGame.assignProperPlayerColor(), out myColor);
                     this.gameObject.GetComponent<SpriteRenderer>().color = myColor;
 
                     initGame.money[0] = initGame.money[0] - 40;
@@ -190,10 +182,8 @@ public class tileController : MonoBehaviour
 
                     initGame.colorAssign.Add(this.gameObject);
 
-                    string yes = initGame.assignProperPlayerColor();
-
                     Color myColor = new Color();
-                    ColorUtility.TryParseHtmlString(yes, out myColor);
+                    ColorUtility.TryParseHtmlString(initGame.assignProperPlayerColor(), out myColor);
                     this.gameObject.GetComponent<SpriteRenderer>().color = myColor;
 
                     initGame.money[0] = initGame.money[0] - 60;
@@ -213,10 +203,8 @@ public class tileController : MonoBehaviour
 
                     initGame.colorAssign.Add(this.gameObject);
 
-                    string yes = initGame.assignProperPlayerColor();
-
                     Color myColor = new Color();
-                    ColorUtility.TryParseHtmlString(yes, out myColor);
+                    ColorUtility.TryParseHtmlString(initGame.assignProperPlayerColor(), out myColor);
                     this.gameObject.GetComponent<SpriteRenderer>().color = myColor;
 
                     initGame.money[0] = initGame.money[0] - 85;
