@@ -4,8 +4,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Each job through the host, as a user runs it: the host runs as its own process, since the
-// game's state is static, with the commands piped in.
+// Each test plays the game through the host, as a user does: the host runs as its own
+// process, since the game's state is static, with the commands piped in.
 public class GameTests
 {
     static string Play(params string[] commands)
