@@ -246,27 +246,28 @@ public class tileController : MonoBehaviour
     {
         // The preview shows only on empty tiles in the available list, and only for the grade that
         // is selected. current holds it so that Update can remove it later.
-        if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 1)
+        if (this.gameObject.tag != "emptyTile") return;
+        if (aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 1)
         {
                 current = Instantiate(troop, this.gameObject.transform.position, Quaternion.identity);
         }
-        else if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 2)
+        else if (aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 2)
         {
                 current = Instantiate(troop2, this.gameObject.transform.position, Quaternion.identity);
         }
-        else if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 3)
+        else if (aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 3)
         {
                 current = Instantiate(troop3, this.gameObject.transform.position, Quaternion.identity);
         }
-        else if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 4)
+        else if (aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 4)
         {
                 current = Instantiate(troop4, this.gameObject.transform.position, Quaternion.identity);
         }
-        else if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 5)
+        else if (aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 5)
         {
                 current = Instantiate(troop5, this.gameObject.transform.position, Quaternion.identity);
         }
-        else if (this.gameObject.tag == "emptyTile" && aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 6)
+        else if (aviableTiles.Contains(this.gameObject) && testBtn_script.placingMode == true && testBtn_script.placingTroop == 6)
         {
                 current = Instantiate(troop6, this.gameObject.transform.position, Quaternion.identity);
         }
