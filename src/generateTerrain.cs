@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class generateTerrain : MonoBehaviour
 {
-    public static List<GameObject> obj = new List<GameObject>();
+    public static List<GameObject> tiles = new List<GameObject>();
 
     // Start is called before the first frame update
     void Start()
@@ -21,10 +21,10 @@ public class generateTerrain : MonoBehaviour
                 tile.AddComponent<SpriteRenderer>();
                 tile.AddComponent<Collider2D>();
                 tile.AddComponent<tileController>();
-                obj.Add(tile);
+                tiles.Add(tile);
             }
         }
-        obj[1 * 6 + 1].tag = "playerTile";
-        obj[6 * 6 + 4].tag = "AITile";
+        tiles[1 * 6 + 1].tag = "playerTile";
+        tiles[6 * 6 + 4].tag = "AITile";
     }
 }

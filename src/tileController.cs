@@ -8,7 +8,7 @@ using UnityEngine;
 public class tileController : MonoBehaviour
 {
     private List<int> money = new List<int>();
-    private List<GameObject> obj = new List<GameObject>();
+    private List<GameObject> tiles = new List<GameObject>();
 
     private GameObject UGUI, troop, troop2, troop3, troop4, troop5, troop6, current;
     /// <summary>
@@ -37,7 +37,7 @@ public class tileController : MonoBehaviour
         troop4 = Resources.Load<GameObject>("Prefabs/troop4");
         troop5 = Resources.Load<GameObject>("Prefabs/troop5");
         troop6 = Resources.Load<GameObject>("Prefabs/troop6");
-        obj = generateTerrain.obj;
+        tiles = generateTerrain.tiles;
 
         // The neighbour scan runs once per tile instance at start. The Contains check keeps it
         // from adding the same empty tile twice.
